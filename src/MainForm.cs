@@ -138,7 +138,7 @@ namespace jsManager
             }
             catch (Exception ex)
             {
-                MessageBox.Show("An error occurred while opening Notepad: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("An error occurred while opening the documentation: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

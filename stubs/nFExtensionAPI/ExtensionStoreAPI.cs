@@ -21,26 +21,14 @@ namespace nFExtensionAPI
             string mirror = Environment.GetEnvironmentVariable("NFEXTENSIONAPI_MIRROR");
             if (!string.IsNullOrEmpty(mirror)) downloadUrl = mirror.TrimEnd('/') + new Uri(downloadUrl).PathAndQuery;
 
-            string temp = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(temp);
-            try
+            using (WebClient client = new WebClient())
+            using (ZipArchive archive = new ZipArchive(new MemoryStream(client.DownloadData(downloadUrl))))
             {
-                string archive = Path.Combine(temp, "update.zip");
-                using (WebClient client = new WebClient()) client.DownloadFile(downloadUrl, archive);
-                string unpacked = Path.Combine(temp, "unpacked");
-                ZipFile.ExtractToDirectory(archive, unpacked);
-
-                string source = Path.Combine(unpacked, folderName);
-                foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+                foreach (ZipArchiveEntry entry in archive.Entries)
                 {
-                    string target = Path.Combine(Directory.GetCurrentDirectory(), file.Substring(source.Length + 1));
-                    Directory.CreateDirectory(Path.GetDirectoryName(target));
-                    if (overwrite || !File.Exists(target)) File.Copy(file, target, true);
+                    if (entry.Name != "" && entry.FullName == folderName + "/" + entry.Name)
+                        entry.ExtractToFile(Path.Combine(Directory.GetCurrentDirectory(), entry.Name), overwrite);
                 }
-            }
-            finally
-            {
-                Directory.Delete(temp, true);
             }
         }
     }

@@ -134,7 +134,7 @@ namespace jsManager
             try
             {
                 string currentDirectory = Environment.CurrentDirectory;
-                Process.Start("jsHost Documentation.pdf", currentDirectory);
+                Process.Start(Path.Combine(currentDirectory, "jsHost Documentation.pdf"));
             }
             catch (Exception ex)
             {

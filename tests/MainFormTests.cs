@@ -179,6 +179,21 @@ namespace jsManager.Tests
         }
 
         [Fact]
+        public void DocsHandsTheDocumentAloneToTheShell()
+        {
+            string docs = Path.Combine(work, "jsHost Documentation.pdf");
+
+            using (var form = Open())
+            {
+                Assert.Equal(1, Answering(DialogResult.OK, () => Press(form, "buttonDocs_Click")));
+                File.WriteAllText(docs, "#!/bin/sh\necho \"docs $#\" >> '" + log + "'\n");
+                Process.Start("chmod", "755 '" + docs + "'").WaitForExit();
+                Press(form, "buttonDocs_Click");
+                Assert.Equal("docs 0\n", WaitFor(log));
+            }
+        }
+
+        [Fact]
         public void WithNothingSelectedEditRunAndDeleteDoNothing()
         {
             string script = Script("kept.js2");

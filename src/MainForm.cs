@@ -118,10 +118,9 @@ namespace jsManager
         {
             try
             {
-                string currentDirectory = Environment.CurrentDirectory;
                 // The list only reloads at Load and after a delete, so this file shows up only
                 // after one of those.
-                Process.Start("notepad.exe", currentDirectory + "/new_file.js2");
+                Process.Start("notepad.exe", Environment.CurrentDirectory + "/new_file.js2");
             }
             catch (Exception ex)
             {
@@ -133,8 +132,7 @@ namespace jsManager
         {
             try
             {
-                string currentDirectory = Environment.CurrentDirectory;
-                Process.Start(Path.Combine(currentDirectory, "jsHost Documentation.pdf"));
+                Process.Start(Path.Combine(Environment.CurrentDirectory, "jsHost Documentation.pdf"));
             }
             catch (Exception ex)
             {
